@@ -432,6 +432,7 @@ public class SelectLevelScreen : BaseGUI{
         Invoke("disTip",2f);
       }
     } else {
+      endleText.FontColor = Color.white;
       if (MainMenu.Button(this, endlessRect, jocker) && darkness.isFaded) {
         if (LifeTimeController.IsAllowToPlay(true)) {
           MakeSound();
@@ -453,6 +454,7 @@ public class SelectLevelScreen : BaseGUI{
 
   public void disTip() {
     m_tipText.gameObject.SetActive(false);
+    ToggleTexts(selectedlevel != null);
     ShowSelectMode();
   }
 

@@ -1,0 +1,7 @@
+public enum GameMode {
+  Robbery,
+  Defend,
+  Attack,
+  Survival,
+  Endless
+}

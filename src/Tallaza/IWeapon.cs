@@ -1,0 +1,7 @@
+/// <summary>
+/// A weapon of the shop.
+/// </summary>
+public interface IWeapon {
+  string weaponID { get; }
+  int price { get; }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A weapon's upgrade state.
+/// </summary>
+public class WeaponParams {
+  public bool isBought;
+}
