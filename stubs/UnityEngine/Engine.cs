@@ -135,8 +135,6 @@ namespace UnityEngine {
       GUI.tap = null;
       GUI.drawn.Clear();
       SendAll("OnGUI");
-      Input.escape = false;
-      Input.touches = new Touch[0];
     }
 
     public static void SendAll(string method, params object[] args) {
