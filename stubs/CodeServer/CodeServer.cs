@@ -20,7 +20,7 @@ public static class CodeServer {
       while (listener.IsListening) {
         try {
           HttpListenerContext context = listener.GetContext();
-          string code = Uri.UnescapeDataString(context.Request.Url.AbsolutePath.Substring("/code/".Length));
+          string code = Uri.UnescapeDataString(context.Request.Url.AbsolutePath.Substring(new Uri(prefix).AbsolutePath.Length));
           byte[] answer = Encoding.UTF8.GetBytes(codes.TryGetValue(code, out string type) ? type : "error");
           context.Response.OutputStream.Write(answer, 0, answer.Length);
           context.Response.Close();
