@@ -180,7 +180,6 @@ public class SelectLevelScreen : BaseGUI{
     m_heartText.text = heartString;
 
     int exp = EncryptedPlayerPrefs.GetInt("playerExp", 0);
-    string expString = "" + exp;
     int playerLevel = EncryptedPlayerPrefs.GetInt("playerLevel");
     if (playerLevel > GameCalculator.level.Length - 1) {
       playerLevel = GameCalculator.level.Length - 1;
@@ -285,8 +284,6 @@ public class SelectLevelScreen : BaseGUI{
   }
 
   void OnGUI(){
-    float ratioWidth = Screen.width / 480f;
-    float ratioHeight = Screen.height / 480f;
     int fontSize = Mathf.RoundToInt(Screen.height*0.05f+2);
 
     GUIStyle labelStyle = GUI.skin.GetStyle("Label");
@@ -494,16 +491,13 @@ public class SelectLevelScreen : BaseGUI{
     float screenAspect = (float)Screen.width / (float)Screen.height;
 
     Vector2 offset = new Vector2();
-    Vector2 newSize = new Vector2();
     if (screenAspect < textureAspect)
     {
       scaleCoeff = Screen.height / backgroundHeight;
       offset = new Vector2(-(backgroundWidth*scaleCoeff - Screen.width) / 2, 0f);
-      newSize = new Vector2(backgroundWidth*scaleCoeff, Screen.height);
     } else {
       scaleCoeff = Screen.width / backgroundWidth;
       offset = new Vector2( 0, -(backgroundHeight*scaleCoeff - Screen.height) / 2f);
-      newSize = new Vector2(Screen.width, backgroundWidth*scaleCoeff);
     }
 
     levels[0].coords = new Vector2(90 * scaleCoeff + offset.x, 170 * scaleCoeff + offset.y);
