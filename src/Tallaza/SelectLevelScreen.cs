@@ -114,10 +114,8 @@ public class SelectLevelScreen : BaseGUI{
     heartCount.Text = lifes.ToString();
 
     int coins = EncryptedPlayerPrefs.GetInt("playerMoney", 0);
-    string moneyString = "" + coins;
-    m_moneyText.text = moneyString;
-    string heartString = "" + lifes;
-    m_heartText.text = heartString;
+    m_moneyText.text = "" + coins;
+    m_heartText.text = "" + lifes;
   }
 
   public void MainBack() {
@@ -166,18 +164,16 @@ public class SelectLevelScreen : BaseGUI{
     atackText.Text = Localizer.Instance.Attack();
     endleText.Text = Localizer.Instance.Endless();
     ToggleTexts(false);
-    _percent = Screen.width / (float)480;
+    _percent = Screen.width / 480f;
     CalcTopButtons();
     CalcBackgroundRect();
 
     Invoke("CheckForAchievement", 3);
 
     int coins = EncryptedPlayerPrefs.GetInt("playerMoney", 0);
-    string moneyString = "" + coins;
-    m_moneyText.text = moneyString;
+    m_moneyText.text = "" + coins;
     int lifes = EncryptedPlayerPrefs.GetInt("PlayerLives", 5);
-    string heartString = "" + lifes;
-    m_heartText.text = heartString;
+    m_heartText.text = "" + lifes;
 
     int exp = EncryptedPlayerPrefs.GetInt("playerExp", 0);
     int playerLevel = EncryptedPlayerPrefs.GetInt("playerLevel");
@@ -186,8 +182,7 @@ public class SelectLevelScreen : BaseGUI{
       m_levelImage.fillAmount = 1;
     } else {
       int limit = GameCalculator.level[playerLevel];
-      float percentage = (float)exp / (float)limit;
-      m_levelImage.fillAmount = percentage;
+      m_levelImage.fillAmount = (float)exp / limit;
     }
     m_levelText.text = ""+playerLevel;
     ShowAD();
@@ -350,8 +345,7 @@ public class SelectLevelScreen : BaseGUI{
                           (enabledModes[GameMode.Survival] == 1);
         CalcRects();
         setobj.SetActive(false);
-        Setting cs = setobj.GetComponent<Setting>();
-        cs.canMove = false;
+        setobj.GetComponent<Setting>().canMove = false;
         Level.curentLevelNumber = selectedlevel.levelNumber;
       }
       int level = EncryptedPlayerPrefs.GetInt(levels[i].levelName);
@@ -457,8 +451,7 @@ public class SelectLevelScreen : BaseGUI{
 
   public void showByLives() {
     HideCards();
-    LivesEndWindow live = liveWindow.GetComponent<LivesEndWindow>();
-    live.Show();
+    liveWindow.GetComponent<LivesEndWindow>().Show();
   }
   public void MainBack1() {
     MusicPlay.getInstance().setAudioSourceVol("exchange", 0, 1);
@@ -488,7 +481,7 @@ public class SelectLevelScreen : BaseGUI{
     float backgroundHeight = background.texture.height;
 
     float textureAspect = backgroundWidth / backgroundHeight;
-    float screenAspect = (float)Screen.width / (float)Screen.height;
+    float screenAspect = (float)Screen.width / Screen.height;
 
     Vector2 offset = new Vector2();
     if (screenAspect < textureAspect)
@@ -624,9 +617,8 @@ public class SelectLevelScreen : BaseGUI{
       if (www.text.CompareTo("error") == 0) {
         showExchange(false);
       } else {
-        int number = 0;
-        bool result = int.TryParse(www.text, out number);
-        if (result) {
+        int number;
+        if (int.TryParse(www.text, out number)) {
           HideExchange();
           ShowCodeInfo(number);
           is_show_exchange = false;
