@@ -95,7 +95,7 @@ public class SelectLevelScreen : BaseGUI{
 
   private bool backButtonDown;
   private bool alldone;
-  private bool is_show_exchange = true;
+  private bool isExchangeHidden = true;
   private Dictionary<GameMode, int> enabledModes = new Dictionary<GameMode, int>(4);
 
   void OnApplicationPause(bool paused) {
@@ -291,7 +291,7 @@ public class SelectLevelScreen : BaseGUI{
     labelStyle.font = GUI.skin.font;
     labelStyle.fontSize = fontSize;
 
-    if (is_show_exchange) {
+    if (isExchangeHidden) {
       if (selectedlevel == null) {
         DrawLevelIcons();
       } else {
@@ -348,13 +348,13 @@ public class SelectLevelScreen : BaseGUI{
         setobj.GetComponent<Setting>().canMove = false;
         Level.curentLevelNumber = selectedlevel.levelNumber;
       }
-      int level = EncryptedPlayerPrefs.GetInt(levels[i].levelName);
-      if (level > 0) {
-        levelButton.width = cardsIcons[level-1].width * scaleCoeff;
-        levelButton.height = cardsIcons[level-1].height * scaleCoeff;
+      int cards = EncryptedPlayerPrefs.GetInt(levels[i].levelName);
+      if (cards > 0) {
+        levelButton.width = cardsIcons[cards-1].width * scaleCoeff;
+        levelButton.height = cardsIcons[cards-1].height * scaleCoeff;
         levelButton.x += 5 * percent.x;
         levelButton.y += levelButton.height * percent.y / (3 * percent.y);
-        GUI.DrawTexture(levelButton, cardsIcons[level-1]);
+        GUI.DrawTexture(levelButton, cardsIcons[cards-1]);
       }
     }
   }
@@ -505,13 +505,13 @@ public class SelectLevelScreen : BaseGUI{
   private void CalcRects(){
     float width = Screen.width/(float)cardsCount;
     float btnHeight = Screen.height * .35f;
-    float height = clubs.width * (btnHeight / clubs.height);
+    float btnWidth = clubs.width * (btnHeight / clubs.height);
     float textHeight = Screen.height * .11f;
-    float textWidth = height;
+    float textWidth = btnWidth;
     //clubs
-    Rect rect = new Rect((width-height)/2,
+    Rect rect = new Rect((width-btnWidth)/2,
                                Screen.height*.25f,
-                               height,
+                               btnWidth,
                                btnHeight);
     Rect textRect = new Rect((width - textWidth)/2,
                           Screen.height*.62f,
@@ -566,7 +566,7 @@ public class SelectLevelScreen : BaseGUI{
 
   public void showExchange(bool normal) {
     MusicPlay.getInstance().setAudioSourceVol("exchange", 0, 1);
-    is_show_exchange = false;
+    isExchangeHidden = false;
     exchange.gameObject.SetActive(true);
     Transform title= exchange.transform.FindChild("title");
     Transform input = exchange.transform.FindChild("InputField");
@@ -583,7 +583,7 @@ public class SelectLevelScreen : BaseGUI{
 
   public void HideExchange() {
     MusicPlay.getInstance().setAudioSourceVol("exchange", 0, 1);
-    is_show_exchange = true;
+    isExchangeHidden = true;
     exchange.gameObject.SetActive(false);
   }
   
@@ -621,7 +621,7 @@ public class SelectLevelScreen : BaseGUI{
         if (int.TryParse(www.text, out number)) {
           HideExchange();
           ShowCodeInfo(number);
-          is_show_exchange = false;
+          isExchangeHidden = false;
         } else {
           showExchange(false);
         }
@@ -659,7 +659,7 @@ public class SelectLevelScreen : BaseGUI{
   public void HideCodeInfo() {
     MusicPlay.getInstance().setAudioSourceVol("exchange", 0, 1);
     codeMessageBox.SetActive(false);
-    is_show_exchange = true;
+    isExchangeHidden = true;
   }
 
   public void LoadShop(){
