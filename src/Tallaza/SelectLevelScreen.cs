@@ -110,7 +110,7 @@ public class SelectLevelScreen : BaseGUI{
 
   public void RefreshLives() {
     LifeTimeController.CheckLifes();
-    int lifes = EncryptedPlayerPrefs.GetInt("PlayerLives", 5);
+    int lifes = EncryptedPlayerPrefs.GetInt("PlayerLives", LifeTimeController.maxLives);
     heartCount.Text = lifes.ToString();
 
     int coins = EncryptedPlayerPrefs.GetInt("playerMoney", 0);
@@ -172,7 +172,7 @@ public class SelectLevelScreen : BaseGUI{
 
     int coins = EncryptedPlayerPrefs.GetInt("playerMoney", 0);
     m_moneyText.text = "" + coins;
-    int lifes = EncryptedPlayerPrefs.GetInt("PlayerLives", 5);
+    int lifes = EncryptedPlayerPrefs.GetInt("PlayerLives", LifeTimeController.maxLives);
     m_heartText.text = "" + lifes;
 
     int exp = EncryptedPlayerPrefs.GetInt("playerExp", 0);
